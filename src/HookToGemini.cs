@@ -70,6 +70,11 @@ public class HookToGemini : MonoBehaviour
     {
         Destroy(line);
         line = null;
+
+        // The broken joint is destroyed: a new one, not connected, lets Hook hook again
+        hook = gameObject.AddComponent<SpringJoint2D>();
+        hook.enabled = false;
+        hook.breakForce = breakForce;
     }
 
     private void Update()

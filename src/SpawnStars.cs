@@ -16,7 +16,7 @@ public class SpawnStars : MonoBehaviour
     private void Spawn()
     {
         int successfulSpawns = 0;
-        while (successfulSpawns <= starCount)
+        while (successfulSpawns < starCount)
         {
             Vector3 starSpawn = Random.insideUnitSphere * spawnArea.transform.localScale.x * 0.5f;
             starSpawn += spawnArea.transform.position;
