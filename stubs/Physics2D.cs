@@ -1,5 +1,6 @@
 // Stand-in for Unity's 2D physics (not Unity): bodies move by their velocity, overlap queries find circle
 // colliders, and a joint keeps its connected body within its distance until the pull breaks it.
+using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine;
@@ -100,7 +101,7 @@ public class DistanceJoint2D : AnchoredJoint2D
 
 public class LineRenderer : Component
 {
-    public System.Collections.Generic.List<Vector3> positions;
+    public List<Vector3> positions;
 
     public void SetPosition(int index, Vector3 position)
     {
@@ -140,7 +141,7 @@ public static class Physics2D
 
     internal static void Step()
     {
-        Component[] components = Engine.objects.SelectMany(o => o.components).ToArray();
+        List<Component> components = Engine.Components();
         foreach (Rigidbody2D body in components.OfType<Rigidbody2D>())
         {
             body.Step();
