@@ -67,6 +67,7 @@ public class GameTests
         Wait(3);
         Assert.Equal("You have lost your twin brother. Find him!", Status);
         Assert.NotEqual(Vector2.zero, Castor.velocity);
+        Engine.Frame();
         DirectionIndicator indicator = _state.pollux.GetComponentInChildren<DirectionIndicator>();
         Assert.True(indicator.enabled);
         Assert.True(Vector2.Dot(((Vector2)indicator.transform.up).normalized, (Castor.position - Pollux.position).normalized) > 0.999f);
@@ -94,6 +95,18 @@ public class GameTests
         Assert.True(Vector2.Distance(Pollux.position, destination) < Vector2.Distance(start, destination));
         Wait(9);
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+    }
+
+    [Fact]
+    public void CollisionBreaksRhosHoldOnCastor()
+    {
+        PutPolluxBesideCastor(1);
+        Engine.Frame();
+        AnchoredJoint2D joint = _state.rho.GetComponent<AutomaticHook>().HookJoint;
+        Assert.Same(Castor, joint.connectedBody);
+        Wait(3);
+        Assert.NotSame(joint, _state.rho.GetComponent<AutomaticHook>().HookJoint);
+        Assert.Equal(Mathf.Infinity, _state.rho.GetComponent<AutomaticHook>().HookJoint.breakForce);
     }
 
     [Fact]
