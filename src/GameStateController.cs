@@ -118,13 +118,14 @@ public class GameStateController : MonoBehaviour
     private IEnumerator CollideWithCastor()
     {
         yield return new WaitForSeconds(3);
-        rho.GetComponent<AutomaticHook>().breakForce = rho.GetComponent<AutomaticHook>().HookJoint.breakForce = 1.0f;
+        AutomaticHook rhoHook = rho.GetComponent<AutomaticHook>();
+        rhoHook.breakForce = rhoHook.HookJoint.breakForce = 1.0f;
 
         Vector3 collideDirection = Random.insideUnitSphere * 50.0f;
         castor.GetComponent<Rigidbody2D>().AddForce(collideDirection, ForceMode2D.Impulse);
         PrintStatus("Something collided with your twin!");
         yield return new WaitForFixedUpdate();
-        rho.GetComponent<AutomaticHook>().breakForce = rho.GetComponent<AutomaticHook>().HookJoint.breakForce = Mathf.Infinity;
+        rhoHook.breakForce = rhoHook.HookJoint.breakForce = Mathf.Infinity;
 
         SetGameState(GameState.Searching);
     }

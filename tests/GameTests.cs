@@ -102,11 +102,12 @@ public class GameTests
     {
         PutPolluxBesideCastor(1);
         Engine.Frame();
-        AnchoredJoint2D joint = _state.rho.GetComponent<AutomaticHook>().HookJoint;
+        AutomaticHook rhoHook = _state.rho.GetComponent<AutomaticHook>();
+        AnchoredJoint2D joint = rhoHook.HookJoint;
         Assert.Same(Castor, joint.connectedBody);
         Wait(3);
-        Assert.NotSame(joint, _state.rho.GetComponent<AutomaticHook>().HookJoint);
-        Assert.Equal(Mathf.Infinity, _state.rho.GetComponent<AutomaticHook>().HookJoint.breakForce);
+        Assert.NotSame(joint, rhoHook.HookJoint);
+        Assert.Equal(Mathf.Infinity, rhoHook.HookJoint.breakForce);
     }
 
     [Fact]
